@@ -403,9 +403,11 @@ public class VppParameter
 				if ( ret[m] == ret[n] )
 				{
 					// A duplicate gets its own index appended, e.g. two "AUTO" labels at 0 and 3
-					// give "AUTO" and "AUTO3". The result is not checked again, so an appended
-					// name can match another label.
-					ret[n] = ret[n] + n.ToString();
+					// give "AUTO" and "AUTO3", and again while that matches another label.
+					do
+					{
+						ret[n] = ret[n] + n.ToString();
+					} while ( (Array.IndexOf(ret, ret[n]) != n) || (Array.LastIndexOf(ret, ret[n]) != n) );
 				}
 			}
 		}
@@ -1209,14 +1211,19 @@ public class VppParameter
 					return false;
 				}
 			case (VppParameterType.ViBoolean):
-				// Unlike the other cases this parse is not caught, so a non-integer value for a
-				// ViBoolean parameter throws out of MakeEnum instead of returning false.
-				Int32 temp = Int32.Parse(trialValue); //must be 0 or 1
-				if ( (0 == temp) || (1 == temp) )
+				try
 				{
-					return true;
+					Int32 temp = Int32.Parse(trialValue); //must be 0 or 1
+					if ( (0 == temp) || (1 == temp) )
+					{
+						return true;
+					}
+					return false;
 				}
-				return false;
+				catch
+				{
+					return false;
+				}
 			default:
 				return false;
 		}

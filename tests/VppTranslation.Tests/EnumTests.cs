@@ -106,6 +106,7 @@ namespace VppTranslation.Tests
 			Assert.False(Enum(VppParameterType.ViInt16, new string[] {"A", "B"}, new string[] {"1", "abc"}).IsEnum);
 			Assert.False(Enum(VppParameterType.ViReal64, new string[] {"A", "B"}, new string[] {"1", "abc"}).IsEnum);
 			Assert.False(Enum(VppParameterType.ViBoolean, new string[] {"A", "B"}, new string[] {"0", "2"}).IsEnum);
+			Assert.False(Enum(VppParameterType.ViBoolean, new string[] {"A", "B"}, new string[] {"0", "yes"}).IsEnum);
 			Assert.False(Enum(VppParameterType.ViPInt32, new string[] {"A", "B"}, new string[] {"0", "1"}).IsEnum);
 			VppParameter parm = new VppParameter("mode", VppParameterType.ViInt32);
 			Assert.False(parm.MakeEnum(3, new string[] {"A", "B"}, new string[] {"1", "2"}, Library("xy", VppDriverType.Vxipnp)));
@@ -126,6 +127,7 @@ namespace VppTranslation.Tests
 		[InlineData("a-b,c+d", "1-,2-", "Value0,Value1")]
 		[InlineData("XY_5V,xy_10", "1,2", "_5V,_10")]
 		[InlineData("Auto,AUTO,B", "1,2,3", "Auto,Auto1,B")]
+		[InlineData("A3,A,B,A", "1,2,3,4", "A3,A,B,A33")]
 		public void MakeEnum_TranslatesLabelsIntoUniqueIdentifiers(string labels, string values, string translated)
 		{
 			VppParameter parm = Enum(VppParameterType.ViString, labels.Split(','), values.Split(','));
