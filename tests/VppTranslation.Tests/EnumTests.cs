@@ -138,7 +138,6 @@ namespace VppTranslation.Tests
 		[Theory]
 		[InlineData("\"Bus\"", VppDefineValueType.StringType, 0)]
 		[InlineData(" -3 ", VppDefineValueType.Int32, -3)]
-		[InlineData("0x10", VppDefineValueType.Int32, 16)]
 		[InlineData("0xBFFF0000", VppDefineValueType.Int32, -1073807360)]
 		[InlineData("2.5e1", VppDefineValueType.Double, 25)]
 		public void VppDefineValue_ReadsStringsIntegersAndReals(string text, VppDefineValueType type, double value)

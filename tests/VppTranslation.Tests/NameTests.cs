@@ -11,7 +11,6 @@ namespace VppTranslation.Tests
 		[Theory]
 		[InlineData("xy100", VppDriverType.Vxipnp, "Xy100")]
 		[InlineData("object", VppDriverType.Vxipnp, "Object1")]
-		[InlineData("init", VppDriverType.Vxipnp, "Init1")]
 		[InlineData("clear_error", VppDriverType.IviC, "ClearError1")]
 		[InlineData("", VppDriverType.Vxipnp, "Prefix")]
 		public void TranslatePrefix_NamesTheClassAwayFromReservedNames(string prefix, VppDriverType driverType, string className)

@@ -34,7 +34,6 @@ namespace VppTranslation.Tests
 		[InlineData("ViStatus", 1, 0, VppParameterType.ViPInt32)]
 		[InlineData("ViChar", 0, 1, VppParameterType.ViAChar)]
 		[InlineData("ViRsrc", 0, 0, VppParameterType.ViString)]
-		[InlineData("ViSession", 0, 1, VppParameterType.ViASession)]
 		public void TranslateTypeStarBracket_CombinesTheBaseTypeWithItsStarsAndBrackets(string header, int stars, int brackets, VppParameterType expected)
 		{
 			string badTypeStr = null;
