@@ -370,11 +370,6 @@ public class VppParameter
 			{
 				trialString = origValues[i];
 			}
-            // Covers an empty label or value even when its whole column passed the check.
-            if (trialString.Length == 0)
-            {
-                trialString = "Value" + i.ToString();
-            }
 			// Compared without case, but the original text keeps its case once the prefix is
 			// removed, e.g. with prefix "ag_", "AG_RANGE_AUTO" becomes "RANGE_AUTO".
 			if (trialString.ToLower().StartsWith(vppLib.BestPrefix.ToLower()))
@@ -388,6 +383,12 @@ public class VppParameter
 				trialString = trialString.Substring (1);
 			}
 			trialString = trialString.Trim();						// remove whitespace not in middle of string.
+            // Covers an empty label or value even when its whole column passed the check,
+            // and one left empty once the prefix and underscores are removed.
+            if (trialString.Length == 0)
+            {
+                trialString = "Value" + i.ToString();
+            }
             trialString = VppTranslator.TranslateNameToDotNet(trialString, true); // remove illegal symbols, e.g. "5V" -> "V", "-3.1" -> "3.1"
             trialString = SanitizeEnumerationLabel(trialString);    // change leading symbol for numeric enums
 

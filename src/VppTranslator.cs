@@ -957,7 +957,7 @@ namespace Agilent.TMFramework.InstrumentDriverInterop.Design.InternalUtils
             {
                 retVal = true;
             }
-            else if (funcName.EndsWith("_Reset"))
+            else if (funcName.EndsWith("_reset", StringComparison.OrdinalIgnoreCase))
             {
                 retVal = true;
             }
