@@ -514,14 +514,12 @@ public class VppParameter
 	/// </summary>
 	void CommittDefinesToEnum(VppLibrary vppLib)
 	{
-		int numberUsed = 0;
 		for (int i = 0; i < this.NumberOfEnumValues; i++)
 		{
 			if (this.m_valueFromDefine[i])
 			{
 				VppDefineValue temp = vppLib.VppDefineFor(this.m_origEnumValues[i]);
 				temp.UseInClassEnum();
-				numberUsed ++;
 			}
 		}
 	}

@@ -168,11 +168,10 @@ namespace Agilent.TMFramework.InstrumentDriverInterop.Design.InternalUtils
                         }
                     }
                 }
-                catch(System.Exception e)
+                catch
                 {
                     // Any failure excludes the function, and the exception thrown from here ends
                     // the whole pass, so later functions are never checked.
-                    string txt = e.Message;
                     func.IncludeInTarget = false;
                     ThrowTransException("NoGen_InternalError_Translate", resultsLog);
                 }
@@ -285,9 +284,8 @@ namespace Agilent.TMFramework.InstrumentDriverInterop.Design.InternalUtils
                         }
                     }
                 }
-                catch(System.Exception e)
+                catch
                 {
-                    string txt = e.Message;
                     func.IncludeInTarget = false;
                     ThrowTransException("NoGen_InternalError_Translate", resultsLog);
                 }
@@ -622,7 +620,6 @@ namespace Agilent.TMFramework.InstrumentDriverInterop.Design.InternalUtils
             string firstVal;
 
             retVal = match.ToString();
-            int len = retVal.Length;
 
             firstVal = retVal[0] + retVal.Substring(1).ToLower();
 
@@ -800,9 +797,7 @@ namespace Agilent.TMFramework.InstrumentDriverInterop.Design.InternalUtils
                 {
                     // we are going to more inclusive about this so that getting version and closing sessions
                     // don't have flags exposed, unless someone later complains
-                    bool enumExclusionFunction = true;
-
-                    enumExclusionFunction = EnumExclusionFunction(func);
+                    bool enumExclusionFunction = EnumExclusionFunction(func);
                     VppFpTreeNodePanel panel = func.FpPanel;
                     ArrayList parameters = func.VppParameters;
 
@@ -812,7 +807,6 @@ namespace Agilent.TMFramework.InstrumentDriverInterop.Design.InternalUtils
                         {
                             VppParameter parm = (VppParameter)parameters[i];
                             VppParameterType origType = parm.OriginalType;
-                            VppParameterType transType = parm.TranslatedType;
 
                             // Every parameter of an included function starts from its original
                             // type, including those skipped below.
@@ -918,8 +912,7 @@ namespace Agilent.TMFramework.InstrumentDriverInterop.Design.InternalUtils
                                     // finally make due use the code dom to find a valid name
                                     if (!isValidIdentifier || funcDictionary.ContainsKey(name))
                                     {
-                                        String prelimName = CodeDomUtils.CreateUniqueIdentifier(name, funcDictionary);
-                                        name = prelimName;
+                                        name = CodeDomUtils.CreateUniqueIdentifier(name, funcDictionary);
                                     }
 
                                     // set the name and keep track so we don't have a conflict
