@@ -201,8 +201,8 @@ namespace Agilent.TMFramework.InstrumentDriverInterop.Design.InternalUtils
 			// Only the name takes part in IncludeContext equality, so line and stream are zero
 			// here. The stack holds the files that are waiting for an include to finish, so
 			// finding the new name among them means it would include itself.
-			IncludeContext localID = new IncludeContext(newFileName, 0, 0);
-			if (m_includes.Contains(localID))
+			IncludeContext newInclude = new IncludeContext(newFileName, 0, 0);
+			if (m_includes.Contains(newInclude))
 				return false;
 			else if (VppIncludeStack.IsSkipped(System.IO.Path.GetFileName(newFileName)))
 				return false;
@@ -230,7 +230,7 @@ namespace Agilent.TMFramework.InstrumentDriverInterop.Design.InternalUtils
 
 		public static string LocateIncludeFile(string fileName, string originalPath)
 		{
-			string driverName = System.IO.Path.GetDirectoryName(originalPath);
+			string driverDirectory = System.IO.Path.GetDirectoryName(originalPath);
 
 			// need to check if its rooted
 			if (System.IO.Path.IsPathRooted(fileName))
@@ -243,7 +243,7 @@ namespace Agilent.TMFramework.InstrumentDriverInterop.Design.InternalUtils
 			string pathnfile;
 
 			// need to check local foloder
-			pathnfile = System.IO.Path.Combine(driverName, fileName);
+			pathnfile = System.IO.Path.Combine(driverDirectory, fileName);
 			if (System.IO.File.Exists(pathnfile))
 				return pathnfile;
 

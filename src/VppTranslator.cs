@@ -134,13 +134,13 @@ namespace Agilent.TMFramework.InstrumentDriverInterop.Design.InternalUtils
                             // Anywhere else it excludes the function.
                             if (i == 3)
                             {
-                                string lowerFuncName = func.OriginalFunctionName;
-                                if (0 == String.Compare(lowerFuncName, "init", true))
+                                string funcName = func.OriginalFunctionName;
+                                if (0 == String.Compare(funcName, "init", true))
                                     continue;
 
                                 string bestPrefix = vppLibrary.BestPrefix;
                                 string matchName = bestPrefix + "_init";
-                                if (0 == String.Compare(lowerFuncName, matchName, true))
+                                if (0 == String.Compare(funcName, matchName, true))
                                     continue;
                             }
 
